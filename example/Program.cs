@@ -1,0 +1,163 @@
+// The console host: plays the engine's part. It builds each scene in code (Scenes.cs), runs
+// frames of 1/60 s and takes the player's touches and presses as typed commands, one a line.
+using System;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public static class Program
+{
+	static bool quit;
+
+	public static void Main ()
+	{
+		Scenes.Register ();
+		Application.quitting += () => quit = true;
+		SceneManager.LoadScene ("TitleScene");
+		Engine.Run (2f / 60f);
+		Console.WriteLine ("Commands: run SECONDS, screen, click OBJECT METHOD [ARG], swipe left|right, tap, key escape, type TEXT, dialog yes|no, platform android|desktop, language japanese|english, network on|off, quit");
+		string line;
+		while (!quit && (line = Console.ReadLine ()) != null) {
+			if (Console.IsInputRedirected) {
+				Console.WriteLine ("> " + line);
+			}
+			Command (line.Trim ().Split (' ', 4, StringSplitOptions.RemoveEmptyEntries));
+		}
+		PlayerPrefs.Save ();
+	}
+
+	public static void Command (string[] words)
+	{
+		string arg = words.Length > 1 ? words [1] : "";
+		switch (words.Length == 0 ? "" : words [0]) {
+		case "":
+			break;
+		case "run":
+			Engine.Run (float.Parse (arg));
+			break;
+		case "screen":
+			Screen ();
+			break;
+		case "click":
+			Click (arg, words.Length > 2 ? words [2] : "", words.Length > 3 ? words [3] : null);
+			break;
+		case "swipe":
+			Touch (arg == "left" ? -200f : 200f);
+			break;
+		case "tap":
+			Touch (0f);
+			break;
+		case "key":
+			Input.PressKey (KeyCode.Escape);
+			Engine.Frame ();
+			break;
+		case "type":
+			InputField field = Engine.objects.Find (go => go.activeInHierarchy && go.GetComponent<InputField> () != null)?.GetComponent<InputField> ();
+			if (field == null) {
+				Console.WriteLine ("No input field is open.");
+			} else {
+				field.text = string.Join (" ", words, 1, words.Length - 1);
+			}
+			break;
+		case "dialog":
+			if (!DialogManager.Instance.Answer (arg == "yes")) {
+				Console.WriteLine ("No dialog is open.");
+			}
+			break;
+		case "platform":
+			Application.platform = arg == "android" ? RuntimePlatform.Android : RuntimePlatform.LinuxPlayer;
+			break;
+		case "language":
+			Application.systemLanguage = arg == "japanese" ? SystemLanguage.Japanese : SystemLanguage.English;
+			break;
+		case "network":
+			Application.internetReachability = arg == "off" ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
+			break;
+		case "quit":
+			quit = true;
+			break;
+		default:
+			Console.WriteLine ("Unknown command: " + words [0]);
+			break;
+		}
+	}
+
+	// Press, drag and release over three frames, then a few more for the lane move.
+	static void Touch (float dx)
+	{
+		Vector3 start = new Vector3 (500f, 500f, 0f);
+		Vector3 end = new Vector3 (500f + dx, 500f, 0f);
+		Input.SetMouse (true, true, false, start);
+		Engine.Frame ();
+		Input.SetMouse (false, true, false, end);
+		Engine.Frame ();
+		Input.SetMouse (false, false, true, end);
+		Engine.Run (0.1f);
+	}
+
+	// Calls a public method of a script on the named object, with an int or string argument.
+	static void Click (string objectName, string methodName, string arg)
+	{
+		GameObject go = GameObject.Find (objectName);
+		if (go == null) {
+			Console.WriteLine ("No active object named " + objectName + ".");
+			return;
+		}
+		foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour> ()) {
+			MethodInfo m = mb.GetType ().GetMethod (methodName);
+			if (m != null) {
+				int number;
+				object value = int.TryParse (arg, out number) ? number : arg;
+				try {
+					m.Invoke (mb, m.GetParameters ().Length == 0 ? null : new[] { value });
+				} catch (TargetInvocationException e) {
+					Console.WriteLine (e.InnerException);
+				}
+				return;
+			}
+		}
+		Console.WriteLine ("No method " + methodName + " on " + objectName + ".");
+	}
+
+	// What a player would see: the texts, panels and buttons that are shown, the open dialog and
+	// what the directors' buttons do.
+	static void Screen ()
+	{
+		Console.WriteLine ("== " + SceneManager.GetActiveScene ().name + " ==");
+		foreach (GameObject go in Engine.objects) {
+			if (!go.activeInHierarchy || go.transform.localScale.x == 0f || (go.GetComponent<Graphic> () == null && go.GetComponent<Selectable> () == null)) {
+				continue;
+			}
+			Text text = go.GetComponent<Text> ();
+			InputField field = go.GetComponent<InputField> ();
+			if (text != null && text.text != "") {
+				Console.WriteLine (go.name + ": " + text.text.Replace ("\n", " "));
+			} else if (field != null) {
+				Console.WriteLine (go.name + ": [" + field.text + "]");
+			} else {
+				Console.WriteLine ("[" + go.name + "]");
+			}
+		}
+		foreach (GameObject go in Engine.objects) {
+			if (go.activeInHierarchy && go.GetComponent<Rigidbody> () != null) {
+				Console.WriteLine (go.name + " at " + go.transform.position);
+			}
+		}
+		if (DialogManager.Instance.OpenMessage != null) {
+			Console.WriteLine ("dialog: " + DialogManager.Instance.OpenMessage);
+		}
+		foreach (GameObject go in Engine.objects) {
+			foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour> ()) {
+				string buttons = "";
+				foreach (MethodInfo m in mb.GetType ().GetMethods (BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly)) {
+					buttons += " " + m.Name;
+				}
+				// The ad stand-ins are not buttons.
+				if (go.activeInHierarchy && buttons != "" && !go.name.StartsWith ("Adfurikun")) {
+					Console.WriteLine ("click " + go.name + ":" + buttons);
+				}
+			}
+		}
+	}
+}
