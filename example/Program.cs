@@ -22,13 +22,14 @@ public static class Program
 			if (Console.IsInputRedirected) {
 				Console.WriteLine ("> " + line);
 			}
-			Command (line.Trim ().Split (' ', 4, StringSplitOptions.RemoveEmptyEntries));
+			Command (line);
 		}
 		PlayerPrefs.Save ();
 	}
 
-	public static void Command (string[] words)
+	public static void Command (string line)
 	{
+		string[] words = line.Trim ().Split (' ', StringSplitOptions.RemoveEmptyEntries);
 		string arg = words.Length > 1 ? words [1] : "";
 		switch (words.Length == 0 ? "" : words [0]) {
 		case "":
@@ -41,6 +42,7 @@ public static class Program
 			break;
 		case "click":
 			Click (arg, words.Length > 2 ? words [2] : "", words.Length > 3 ? words [3] : null);
+			Engine.Frame ();
 			break;
 		case "swipe":
 			Touch (arg == "left" ? -200f : 200f);
@@ -58,6 +60,7 @@ public static class Program
 				Console.WriteLine ("No input field is open.");
 			} else {
 				field.text = string.Join (" ", words, 1, words.Length - 1);
+				Engine.Frame ();
 			}
 			break;
 		case "dialog":
@@ -126,7 +129,21 @@ public static class Program
 	{
 		Console.WriteLine ("== " + SceneManager.GetActiveScene ().name + " ==");
 		foreach (GameObject go in Engine.objects) {
-			if (!go.activeInHierarchy || go.transform.localScale.x == 0f || (go.GetComponent<Graphic> () == null && go.GetComponent<Selectable> () == null)) {
+			if (!go.activeInHierarchy || go.transform.localScale.x == 0f) {
+				continue;
+			}
+			if (go.GetComponent<Graphic> () == null && go.GetComponent<Selectable> () == null) {
+				// A holder of models or pages shows the one in the middle of the screen.
+				Transform shown = null;
+				for (int i = 0; i < go.transform.childCount; i++) {
+					Transform child = go.transform.GetChild (i);
+					if (child.gameObject.activeSelf && (shown == null || Math.Abs (child.position.x) < Math.Abs (shown.position.x))) {
+						shown = child;
+					}
+				}
+				if (shown != null && go.GetComponent<MonoBehaviour> () == null) {
+					Console.WriteLine (go.name + ": " + shown.gameObject.name);
+				}
 				continue;
 			}
 			Text text = go.GetComponent<Text> ();

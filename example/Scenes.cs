@@ -35,7 +35,9 @@ public static class Scenes
 		title.sushibase = Obj ("SushiBase");
 		title.sushiobj = new GameObject[12];
 		for (int i = 0; i < 12; i++) {
+			// Characters not owned stand out of sight.
 			GameObject sushi = Obj ("Sushi" + (i + 1), title.sushibase);
+			sushi.transform.localPosition = new Vector3 (-100f, 0f, 0f);
 			sushi.AddComponent<sushirot> ().sushi = sushi;
 			title.sushiobj [i] = sushi;
 		}
@@ -56,9 +58,9 @@ public static class Scenes
 	{
 		TutorialDirector tutorial = Director<TutorialDirector> (1);
 		tutorial.movebase = Obj ("Pages");
-		Label ("Page1", "左右にスワイプでレーン移動", "Swipe left or right to change lanes", 0).transform.SetParent (tutorial.movebase.transform);
-		Label ("Page2", "タップでビーム発射", "Tap to fire a beam", 0).transform.SetParent (tutorial.movebase.transform);
-		Label ("Page3", "キューブに追いつかれるな！", "Don't let the cube catch you!", 0).transform.SetParent (tutorial.movebase.transform);
+		for (int i = 0; i < 3; i++) {
+			Obj ("Page" + (i + 1), tutorial.movebase).transform.localPosition = new Vector3 (800f * i, 0f, 0f);
+		}
 		Fill (tutorial);
 	}
 
@@ -215,9 +217,9 @@ public static class Scenes
 	{
 		LeaderBoardManager board = Director<LeaderBoardManager> (2);
 		for (int i = 0; i < 25; i++) {
-			board.number [i] = Label ("No" + i, "");
-			board.ename [i] = Label ("Name" + i, "");
-			board.escore [i] = Label ("Score" + i, "");
+			board.number [i] = Label ("No" + i, "-");
+			board.ename [i] = Label ("Name" + i, "-");
+			board.escore [i] = Label ("Score" + i, "-");
 		}
 		Fill (board);
 	}

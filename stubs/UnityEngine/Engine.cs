@@ -220,9 +220,9 @@ namespace UnityEngine
 		// Prints an exception, once while it repeats.
 		internal static void Report (Exception e)
 		{
-			string message = e.GetType ().Name + ": " + e.Message + "\n" + e.StackTrace;
+			string message = e.GetType ().Name + ": " + e.Message;
 			if (message != lastError) {
-				Console.WriteLine (message);
+				Console.WriteLine (message + "\n" + e.StackTrace);
 				lastError = message;
 			}
 		}
