@@ -22,7 +22,11 @@ public static class Program
 			if (Console.IsInputRedirected) {
 				Console.WriteLine ("> " + line);
 			}
-			Command (line);
+			try {
+				Command (line);
+			} catch (FormatException) {
+				Console.WriteLine ("Not a number: " + line);
+			}
 		}
 		PlayerPrefs.Save ();
 	}

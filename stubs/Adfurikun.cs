@@ -1,5 +1,5 @@
 // Stand-in for the Adfurikun ad SDK: banners, interstitials and reward movies that only print
-// what they would show and call back at once.
+// what they would show and call back: a reward movie at once, an interstitial on the next frame.
 using System.Collections;
 using UnityEngine;
 
@@ -19,11 +19,19 @@ public class AdfurikunUtility : MonoBehaviour
 	public void showIntersAd(GameObject src, int index)
 	{
 		Debug.Log("[ad] interstitial " + index + " shown");
+		StartCoroutine(Close(src, index));
+	}
+
+	// The player closes it on the next frame, after the button's handler has finished.
+	IEnumerator Close(GameObject src, int index)
+	{
+		yield return null;
 		src.SendMessage("AdfurikunIntersAdClose", index);
 	}
 }
 
-public class AdfurikunMovieRewardUtility : MonoBehaviour
+// What the scripts read of both movie kinds: the status codes of their callbacks.
+public class AdfurikunMovieUtility : MonoBehaviour
 {
 	public enum ADF_MovieStatus
 	{
@@ -36,7 +44,10 @@ public class AdfurikunMovieRewardUtility : MonoBehaviour
 		CLOSE,
 		INVALID_STATUS,
 	}
+}
 
+public class AdfurikunMovieRewardUtility : AdfurikunMovieUtility
+{
 	// Static, as the scripts register on one instance and play on another.
 	static GameObject srcObject;
 
@@ -65,25 +76,10 @@ public class AdfurikunMovieRewardUtility : MonoBehaviour
 	}
 }
 
-public class AdfurikunMovieInterstitialUtility : MonoBehaviour
+public class AdfurikunMovieInterstitialUtility : AdfurikunMovieUtility
 {
-	public enum ADF_MovieStatus
-	{
-		NONE,
-		PREPARE,
-		PLAYING,
-		START,
-		FINISH,
-		ERROR,
-		CLOSE,
-		INVALID_STATUS,
-	}
-
-	// Static, as the scripts register on a new instance. Nothing plays these movies yet.
-	internal static GameObject srcObject;
-
+	// Nothing plays these movies, so the object is not kept.
 	public void setMovieInterstitialSrcObject(GameObject src)
 	{
-		srcObject = src;
 	}
 }
