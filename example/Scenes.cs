@@ -280,7 +280,9 @@ public static class Scenes
 	static GameObject Obstacle (string name)
 	{
 		GameObject go = Prefab (name, "ObsObj");
-		go.AddComponent<CapsuleCollider> ().radius = 1f;
+		CapsuleCollider capsule = go.AddComponent<CapsuleCollider> ();
+		capsule.radius = 1f;
+		capsule.height = 3f;
 		go.AddComponent<AudioSource> ();
 		go.AddComponent<ObsObjDelete> ().obsObj = go;
 		return go;

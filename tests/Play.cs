@@ -26,6 +26,8 @@ public abstract class Play
 
 	protected Play ()
 	{
+		// The last test's scene is left behind, not run.
+		Engine.objects.Clear ();
 		PlayerPrefs.DeleteAll ();
 		File.Delete (Path.Combine (folder, "ncmb-store.json"));
 		UnityEngine.Random.InitState (1);

@@ -1,0 +1,29 @@
+using UnityEngine;
+using Xunit;
+
+public class TutorialTests : Play
+{
+	[Fact]
+	public void U1_PagesSlideOneAtATimeThenStartOrGoHome ()
+	{
+		Load ("Tutorial");
+		TutorialDirector tutorial = Script<TutorialDirector> ();
+		Assert.True (Shown ("startbutton") && !Shown ("homebutton") && !Shown ("backbutton"));
+		foreach (float x in new[] { -800f, -1600f }) {
+			Do ("click TutorialDirector NextPageButtonDown");
+			Assert.False (tutorial.nextpagebutton.interactable);
+			Engine.Run (0.5f);
+			Assert.Equal (x, GameObject.Find ("Pages").transform.localPosition.x);
+			Assert.True (tutorial.nextpagebutton.interactable);
+		}
+		Do ("click TutorialDirector StartButtonDown");
+		Engine.Run (0.5f);
+		Assert.Equal ((1, "GameScene"), (PlayerPrefs.GetInt ("TUTORIAL"), Scene));
+
+		Load ("Tutorial");
+		Assert.True (!Shown ("startbutton") && Shown ("homebutton") && Shown ("backbutton"));
+		Do ("click TutorialDirector HomeButtonDown");
+		Engine.Run (0.5f);
+		Assert.Equal ("TitleScene", Scene);
+	}
+}
