@@ -100,16 +100,14 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public int plays;
 
+		// There is no sound here.
 		public void Play ()
 		{
-			plays++;
 		}
 
 		public void PlayOneShot (AudioClip clip)
 		{
-			plays++;
 		}
 	}
 
