@@ -24,8 +24,8 @@ public static class Program
 			}
 			try {
 				Command (line);
-			} catch (FormatException) {
-				Console.WriteLine ("Not a number: " + line);
+			} catch (Exception e) {
+				Console.WriteLine (e.Message);
 			}
 		}
 		PlayerPrefs.Save ();
