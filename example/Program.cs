@@ -127,6 +127,19 @@ public static class Program
 		Console.WriteLine ("No method " + methodName + " on " + objectName + ".");
 	}
 
+	// A holder of models or pages shows the child in the middle of the screen.
+	public static Transform Middle (Transform holder)
+	{
+		Transform shown = null;
+		for (int i = 0; i < holder.childCount; i++) {
+			Transform child = holder.GetChild (i);
+			if (child.gameObject.activeSelf && (shown == null || Math.Abs (child.position.x) < Math.Abs (shown.position.x))) {
+				shown = child;
+			}
+		}
+		return shown;
+	}
+
 	// What a player would see: the texts, panels and buttons that are shown, the open dialog and
 	// what the directors' buttons do.
 	static void Screen ()
@@ -137,14 +150,7 @@ public static class Program
 				continue;
 			}
 			if (go.GetComponent<Graphic> () == null && go.GetComponent<Selectable> () == null) {
-				// A holder of models or pages shows the one in the middle of the screen.
-				Transform shown = null;
-				for (int i = 0; i < go.transform.childCount; i++) {
-					Transform child = go.transform.GetChild (i);
-					if (child.gameObject.activeSelf && (shown == null || Math.Abs (child.position.x) < Math.Abs (shown.position.x))) {
-						shown = child;
-					}
-				}
+				Transform shown = Middle (go.transform);
 				if (shown != null && go.GetComponent<MonoBehaviour> () == null) {
 					Console.WriteLine (go.name + ": " + shown.gameObject.name);
 				}

@@ -65,6 +65,12 @@ public abstract class Play
 		return GameObject.Find (name).GetComponent<Text> ().text;
 	}
 
+	// The picture on rating star n.
+	protected static string Star (int n)
+	{
+		return GameObject.Find ("button" + n).GetComponent<Image> ().sprite.name;
+	}
+
 	protected static T Script<T> () where T : MonoBehaviour
 	{
 		return GameObject.Find (typeof(T).Name).GetComponent<T> ();

@@ -123,11 +123,6 @@ public class ResultsTests : Play
 		Assert.Contains ("[open url] https://feedback.example/form", output.ToString ());
 	}
 
-	static string Star (int n)
-	{
-		return GameObject.Find ("button" + n).GetComponent<Image> ().sprite.name;
-	}
-
 	[Fact]
 	public void RatingPromptOnlyInItsLevelWindowsAndTheFlagMovesFromZeroAndThree ()
 	{

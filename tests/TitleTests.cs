@@ -35,13 +35,7 @@ public class TitleTests : Play
 	// The character in the middle of the screen.
 	static string Selected ()
 	{
-		Transform b = GameObject.Find ("SushiBase").transform, shown = b.GetChild (0);
-		for (int i = 1; i < b.childCount; i++) {
-			if (System.Math.Abs (b.GetChild (i).position.x) < System.Math.Abs (shown.position.x)) {
-				shown = b.GetChild (i);
-			}
-		}
-		return shown.gameObject.name;
+		return Program.Middle (GameObject.Find ("SushiBase").transform).gameObject.name;
 	}
 
 	static bool Arrow (string name)
@@ -96,11 +90,6 @@ public class TitleTests : Play
 		Press ("OptionCloseButtonDown", 0f);
 		Assert.Equal (1, PlayerPrefs.GetInt ("FLICK"));
 		Assert.True (!Shown ("optionWindow") && Shown ("SushiBase"));
-	}
-
-	static string Star (int i)
-	{
-		return GameObject.Find ("button" + i).GetComponent<Image> ().sprite.name;
 	}
 
 	[Fact]

@@ -31,7 +31,8 @@ namespace UnityEngine
 					Invoke (mb, "Update");
 				}
 			}
-			foreach (MonoBehaviour mb in Scripts (false)) {
+			List<MonoBehaviour> running = Scripts (false);
+			foreach (MonoBehaviour mb in running) {
 				foreach (Coroutine c in mb.coroutines.ToArray ()) {
 					if (c.endOfFrame || c.frame == frameCount) {
 						continue;
@@ -42,7 +43,7 @@ namespace UnityEngine
 					}
 				}
 			}
-			foreach (MonoBehaviour mb in Scripts (false)) {
+			foreach (MonoBehaviour mb in running) {
 				foreach (Coroutine c in mb.coroutines.ToArray ()) {
 					if (c.endOfFrame && !c.Step ()) {
 						mb.coroutines.Remove (c);

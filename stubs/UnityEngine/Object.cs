@@ -39,10 +39,6 @@ namespace UnityEngine
 		internal bool destroyed;
 		bool active = true;
 
-		public GameObject () : this ("New Game Object")
-		{
-		}
-
 		public GameObject (string name)
 		{
 			this.name = name;
@@ -215,10 +211,7 @@ namespace UnityEngine
 			set { localPosition = parent == null ? value : value - parent.position; }
 		}
 
-		public Transform parent {
-			get { return parentTransform; }
-			set { SetParent (value); }
-		}
+		public Transform parent { get { return parentTransform; } }
 
 		public int childCount { get { return children.Count; } }
 

@@ -182,11 +182,6 @@ namespace UnityEngine
 			store.strings [key] = value;
 		}
 
-		public static bool HasKey (string key)
-		{
-			return store.ints.ContainsKey (key) || store.floats.ContainsKey (key) || store.strings.ContainsKey (key);
-		}
-
 		public static void DeleteAll ()
 		{
 			store = new Store ();

@@ -28,8 +28,6 @@ namespace UnityEngine
 	{
 		public float x, y, z;
 
-		public static Vector3 zero { get { return new Vector3 (0f, 0f, 0f); } }
-
 		public static Vector3 one { get { return new Vector3 (1f, 1f, 1f); } }
 
 		public Vector3 (float x, float y, float z)
