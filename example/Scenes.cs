@@ -27,7 +27,7 @@ public static class Scenes
 	{
 		Ads ();
 		Label ("LogText", "");
-		Label ("Catchcopy", "超高速寿司", "Ultra High Speed Sushi", 30);
+		Label ("Catchcopy", "高速道路を駆け抜けろ", "Race down the highway", 30);
 		GameObject mute = Obj ("MuteButton");
 		mute.AddComponent<Image> ();
 		Fill (mute.AddComponent<MuteButtonController> ());

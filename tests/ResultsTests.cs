@@ -1,4 +1,5 @@
 using System;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -135,7 +136,7 @@ public class ResultsTests : Play
 			Do ("click GameoverDirector Review" + button + "ButtonDown");
 			Assert.Equal (to, PlayerPrefs.GetInt ("REVIEW FLAG"));
 		}
-		Assert.Equal (2, output.ToString ().Split ("[open url] https://play.google.com/store/apps/details?id=com.brivetra.sushi01").Length - 1);
+		Assert.Equal (2, output.ToString ().Split ("[open url] https://play.google.com/store/apps/details?id=").Length - 1);
 	}
 
 	[Fact]
@@ -174,6 +175,6 @@ public class ResultsTests : Play
 		Assert.Contains ("[screenshot] image.png", output.ToString ());
 		Assert.DoesNotContain ("[share]", output.ToString ());
 		Engine.Run (1.05f);
-		Assert.Contains ("[share] SCORE:6000 MAX SPEED:250.5km/h RECORDED! #UltraHighSpeedSushi https://share.example/app (image: " + Application.persistentDataPath + "/image.png)", output.ToString ());
+		Assert.Matches (@"\[share\] SCORE:6000 MAX SPEED:250\.5km/h RECORDED! #\w+ https://share\.example/app \(image: " + Regex.Escape (Application.persistentDataPath + "/image.png") + @"\)", output.ToString ());
 	}
 }

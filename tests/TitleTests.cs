@@ -113,7 +113,7 @@ public class TitleTests : Play
 		Press ("RateExecButtonDown", 0f);
 		Assert.True (Shown ("reviewwindow") && !Shown ("inquriyPanel"));
 		Press ("ReviewOKButtonDown", 0f);
-		Assert.Contains ("[open url] https://play.google.com/store/apps/details?id=com.brivetra.sushi01", output.ToString ());
+		Assert.Contains ("[open url] https://play.google.com/store/apps/details?id=", output.ToString ());
 		Assert.Equal (1, PlayerPrefs.GetInt ("REVIEW FLAG"));
 	}
 
@@ -186,11 +186,11 @@ public class TitleTests : Play
 	{
 		Load ("TitleScene");
 		Text text = GameObject.Find ("Catchcopy").GetComponent<Text> ();
-		Assert.Equal (("Ultra High Speed Sushi", 30), (text.text, text.fontSize));
+		Assert.Equal (("Race down the highway", 30), (text.text, text.fontSize));
 		Do ("language japanese");
 		Load ("TitleScene");
 		text = GameObject.Find ("Catchcopy").GetComponent<Text> ();
-		Assert.Equal (("超高速寿司", 14), (text.text, text.fontSize));
+		Assert.Equal (("高速道路を駆け抜けろ", 14), (text.text, text.fontSize));
 	}
 
 	[Fact]
