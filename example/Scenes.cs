@@ -69,7 +69,8 @@ public static class Scenes
 		GameObject player = Obj ("Player");
 		player.tag = "Cube";
 		player.transform.position = new Vector3 (0f, 0f, -450f);
-		player.AddComponent<Rigidbody> ();
+		// Light enough that a player who catches the items outruns the chasing cube.
+		player.AddComponent<Rigidbody> ().mass = 0.3f;
 		player.AddComponent<BoxCollider> ().size = new Vector3 (1.5f, 1.5f, 2f);
 		for (int i = 0; i < 5; i++) {
 			player.AddComponent<AudioSource> ();

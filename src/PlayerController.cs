@@ -571,12 +571,12 @@ public class PlayerController : MonoBehaviour
 								releaseflag = 0; 
 						}
 				}
-				// vector.z is a push that fades every frame, by 4 from above and by 2 from below.
-				// An AccItem with kasoku 75 pushes 75, 71, 67 and so on.
+				// vector.z is a push that fades every frame, by 4 from above and by 2 from below,
+				// and stops at 0. An AccItem with kasoku 75 pushes 75, 71, 67 and so on down to 3.
 				if (vector.z > 0) {
-						vector.z -= 4;
+						vector.z = System.Math.Max (vector.z - 4, 0);
 				} else if (vector.z < 0) {
-						vector.z += 2;
+						vector.z = System.Math.Min (vector.z + 2, 0);
 				} else {
 						vector.z = 0;
 				}	

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-public class GameTests : Play
+public partial class GameTests : Play
 {
 	static readonly HashSet<string> seen = new HashSet<string> ();
 
@@ -29,11 +29,12 @@ public class GameTests : Play
 		Engine.Run (0.7f);
 	}
 
+	// An obstacle where the car will be on the next frame, whatever its speed.
 	static void Crash (int times)
 	{
 		for (int i = 0; i < times; i++) {
-			Put (Script<ObsObjGenerator> ().obsobjPrefab, -0.75f, 10f);
-			Engine.Run (0.2f);
+			Put (Script<ObsObjGenerator> ().obsobjPrefab, -0.75f, V / 60f);
+			Engine.Run (0.1f);
 		}
 	}
 
@@ -55,27 +56,37 @@ public class GameTests : Play
 		return near;
 	}
 
-	// Plays on at the top speed (400), out of the cube's reach, steering clear of obstacles; notes
-	// those seen ahead and returns the most within 500 units.
+	// Plays on as a player would: steers onto the next item ahead when its lane is clear up to it,
+	// else clear of obstacles; notes those seen ahead and returns the most within 500 units.
 	static int Drive (float seconds)
 	{
 		int most = 0;
 		seen.Clear ();
-		for (int i = 0; i < seconds * 20f; i++) {
-			float best = P.x;
-			foreach (float lane in new[] { 0f, -5f, 5f }) {
-				if (Clear (lane) > Clear (best) + 1f) {
-					best = lane;
+		// a swipe takes 8 frames
+		for (int frame = 0; frame < seconds * 60f;) {
+			GameObject item = null;
+			foreach (GameObject go in Engine.objects) {
+				float z = go.transform.position.z;
+				if ((go.tag == "AccItem" || go.tag == "SuperAccItem") && z > P.z + 5f && (item == null || z < item.transform.position.z)) {
+					item = go;
 				}
 			}
-			if (best != P.x && Clear (P.x) < 200f) {
-				Do (best > P.x ? "swipe right" : "swipe left");
-				i += 2;
+			float best = P.x;
+			if (item != null && Clear (item.transform.position.x) > item.transform.position.z - P.z) {
+				best = item.transform.position.x;
 			} else {
-				if (V < 396f && Clear (P.x) > 40f) {
-					Put (Script<AccItemGenerator> ().accitemPrefab, -0.68f, 12f);
+				foreach (float lane in new[] { 0f, -5f, 5f }) {
+					if (Clear (lane) > Clear (best) + 1f) {
+						best = lane;
+					}
 				}
+			}
+			if (best != P.x && Clear (P.x + Math.Sign (best - P.x) * 5f) > 30f) {
+				Do (best > P.x ? "swipe right" : "swipe left");
+				frame += 8;
+			} else {
 				Engine.Run (0.05f);
+				frame += 3;
 			}
 			most = Math.Max (most, Engine.objects.FindAll (go => go.name == "ObsObj(Clone)" && go.transform.position.z > P.z + 50f && go.transform.position.z < P.z + 550f).Count);
 			foreach (GameObject go in Engine.objects) {
@@ -157,12 +168,15 @@ public class GameTests : Play
 	public void G4_ItemsPushTheSpeedUpOrDownUnderASteadyDragAndTheCap ()
 	{
 		Load ("GameScene");
+		// only the items put here, on a road with no obstacles
+		Script<AccItemGenerator> ().enabled = false;
+		Script<ObsObjGenerator> ().enabled = false;
 		Engine.Run (5.6f);
 		Do ("swipe left");
 		float v = V;
 		Engine.Run (1f);
 		Assert.Equal (v - 2.6f, V, 1);
-		foreach ((string kind, float low, float high) in new[] { ("acc", 8f, 11f), ("super", 40f, 46f), ("break", -16f, -12f) }) {
+		foreach ((string kind, float low, float high) in new[] { ("acc", 42f, 46f), ("break", -56f, -52f), ("super", 183f, 188f) }) {
 			v = V;
 			Items (kind, 1);
 			Assert.InRange (V - v, low, high);
@@ -174,7 +188,7 @@ public class GameTests : Play
 		Assert.Equal ("LIMIT", TextOf ("limit"));
 		Assert.True (GameObject.Find ("PartcleEmitter04").GetComponent<ParticleSystem> ().isPlaying);
 		Engine.Run (2f);
-		Items ("break", 2);
+		Items ("break", 1);
 		Assert.InRange (V, 340f, 375f);
 		Assert.False (Shown ("limit"));
 		Assert.False (Shown ("PartcleEmitter04"));
@@ -215,17 +229,6 @@ public class GameTests : Play
 	{
 		Load ("GameScene");
 		Engine.Run (4.6f);
-		Crash (3);
-		Assert.Equal ("0", TextOf ("Life"));
-		Assert.InRange (V, 1f, 60f);
-		Do ("swipe right");
-		Assert.Equal (0f, P.x);
-		Engine.Run (1f);
-		Assert.Equal (0f, V);
-		Assert.Equal (720f, GameObject.Find ("PlayerAnim").transform.localEulerAngles.y, 2);
-
-		Load ("GameScene");
-		Engine.Run (4.6f);
 		Do ("swipe left");
 		Engine.Run (11.4f);
 		Assert.True (Shown ("dangerText"));
@@ -237,11 +240,26 @@ public class GameTests : Play
 		Assert.Equal ("TOO SLOW", TextOf ("tooslowText"));
 		Engine.Run (0.2f);
 		Assert.False (Shown ("redscreen"));
-		Engine.Run (6f);
+		Engine.Run (3f);
 		Assert.Equal ("0", TextOf ("Life"));
 		Assert.False (Shown ("ContinueWindow"));
 		Engine.Run (3f);
 		Assert.Equal ("GameoverScene", Scene);
+
+		Load ("GameScene");
+		// the results scene paused the game behind its hint
+		Time.timeScale = 1f;
+		Engine.Run (4.6f);
+		Drive (36f);
+		Crash (3);
+		Assert.Equal ("0", TextOf ("Life"));
+		Assert.InRange (V, 100f, 400f);
+		float x = P.x;
+		Do (x > 0f ? "swipe left" : "swipe right");
+		Assert.Equal (x, P.x);
+		Engine.Run (1f);
+		Assert.Equal (0f, V);
+		Assert.Equal (720f, GameObject.Find ("PlayerAnim").transform.localEulerAngles.y, 2);
 	}
 
 	[Fact]
@@ -249,16 +267,16 @@ public class GameTests : Play
 	{
 		Load ("GameScene");
 		Engine.Run (4.6f);
-		Drive (3f);
+		Drive (13f);
 		GameObject[] placed = { Ahead ("ObsObj(Clone)"), Ahead ("AccItem(Clone)"), Ahead ("Koban(Clone)"), Ahead ("Spotlight(Clone)") };
 		Assert.DoesNotContain (null, placed);
-		Assert.Equal (new[] { 3000f, 2000f }, new[] { GameObject.Find ("Highway1").transform.position.z, GameObject.Find ("Highway2").transform.position.z });
-		Assert.Equal (1, Drive (22f));
+		Assert.Equal (1, Drive (12f));
 		foreach (GameObject go in placed) {
 			Assert.DoesNotContain (go, Engine.objects);
 		}
-		Assert.Equal (new[] { 11000f, 9000f }, new[] { GameObject.Find ("Highway1").transform.position.z, GameObject.Find ("Highway2").transform.position.z });
+		Assert.Equal (new[] { 3000f, 2000f }, new[] { GameObject.Find ("Highway1").transform.position.z, GameObject.Find ("Highway2").transform.position.z });
 		Assert.Equal (2, Drive (31f));
+		Assert.Equal (new[] { 11000f, 13000f }, new[] { GameObject.Find ("Highway1").transform.position.z, GameObject.Find ("Highway2").transform.position.z });
 		Assert.InRange (GameObject.Find ("Directional Light").GetComponent<Light> ().color.r, 16f / 255f, 0.5f);
 		Drive (2f);
 		Assert.True (Shown ("zoneDisp"));
@@ -309,7 +327,7 @@ public class GameTests : Play
 		Load ("GameScene");
 		Engine.Run (4.6f);
 		Do ("tap");
-		Items ("super", 3);
+		Drive (36f);
 		Crash (3);
 		Engine.Run (1f);
 		float restart = PlayerPrefs.GetFloat ("GAMEOVER SPEED");
@@ -326,7 +344,7 @@ public class GameTests : Play
 			Engine.Run (1f);
 		}
 		Assert.True (Shown ("goText"));
-		Assert.Equal (restart, V, 0);
+		Assert.InRange (V, restart - 0.5f, restart);
 		Engine.Run (0.1f);
 		Assert.True (Shown ("PlayerAnim"));
 		Engine.Run (0.3f);
@@ -380,7 +398,7 @@ public class GameTests : Play
 	[Fact]
 	public void NoSavesTheTotalsAndOnlyANewHighScoreOf5000LeadsToSaveScore ()
 	{
-		foreach ((int high, float drive, string scene) in new[] { (0, 3f, "GameoverScene"), (0, 8f, "SaveScore"), (1000000, 8f, "GameoverScene") }) {
+		foreach ((int high, float drive, string scene) in new[] { (0, 3f, "GameoverScene"), (0, 60f, "SaveScore"), (1000000, 60f, "GameoverScene") }) {
 			PlayerPrefs.SetInt ("HIGH SCORE", high);
 			PlayerPrefs.SetInt ("TOTAL POINT", 10);
 			PlayerPrefs.SetInt ("ACC SCORE", 100);

@@ -4,14 +4,16 @@ using System;
 
 namespace UnityEngine
 {
-	// Mass 1 and no gravity: AddForce adds force times deltaTime to velocity.
+	// No gravity. AddForce, as Unity's default force mode, adds force times the fixed time step
+	// over mass to velocity on each call, whatever the frame rate.
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
+		public float mass = 1f;
 
 		public void AddForce (float x, float y, float z)
 		{
-			velocity += new Vector3 (x, y, z) * Time.deltaTime;
+			velocity += new Vector3 (x, y, z) * (Time.fixedDeltaTime / mass);
 		}
 	}
 
