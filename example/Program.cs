@@ -140,11 +140,16 @@ public static class Program
 		return shown;
 	}
 
-	// What a player would see: the texts, panels and buttons that are shown, the open dialog and
-	// what the directors' buttons do.
+	// What a player would see: the sound when muted; the texts, panels and buttons that are shown,
+	// with their pictures, colours and states; in the game the objects that move or can be touched,
+	// the road, the camera, the lights and the playing effects; the open dialog and what the
+	// directors' buttons do.
 	static void Screen ()
 	{
 		Console.WriteLine ("== " + SceneManager.GetActiveScene ().name + " ==");
+		if (AudioListener.volume != 1f) {
+			Console.WriteLine ("volume " + AudioListener.volume);
+		}
 		foreach (GameObject go in Engine.objects) {
 			if (!go.activeInHierarchy || go.transform.localScale.x == 0f) {
 				continue;
@@ -158,17 +163,47 @@ public static class Program
 			}
 			Text text = go.GetComponent<Text> ();
 			InputField field = go.GetComponent<InputField> ();
+			Image image = go.GetComponent<Image> ();
+			Selectable selectable = go.GetComponent<Selectable> ();
+			string line = "[" + go.name + "]";
 			if (text != null && text.text != "") {
-				Console.WriteLine (go.name + ": " + text.text.Replace ("\n", " "));
+				line = go.name + ": " + text.text.Replace ("\n", " ");
 			} else if (field != null) {
-				Console.WriteLine (go.name + ": [" + field.text + "]");
-			} else {
-				Console.WriteLine ("[" + go.name + "]");
+				line = go.name + ": [" + field.text + "]";
 			}
+			if (text != null && !text.color.Equals (Color.white)) {
+				line += " colour " + text.color;
+			}
+			if (image != null && image.sprite != null) {
+				line += " picture " + image.sprite.name;
+			}
+			if (selectable is Toggle) {
+				line += ((Toggle)selectable).isOn ? " on" : " off";
+			}
+			if (selectable != null && !selectable.interactable) {
+				line += " disabled";
+			}
+			Console.WriteLine (line);
 		}
 		foreach (GameObject go in Engine.objects) {
-			if (go.activeInHierarchy && go.GetComponent<Rigidbody> () != null) {
-				Console.WriteLine (go.name + " at " + go.transform.position);
+			if (!go.activeInHierarchy) {
+				continue;
+			}
+			Collider collider = go.GetComponent<Collider> ();
+			Camera camera = go.GetComponent<Camera> ();
+			Light light = go.GetComponent<Light> ();
+			ParticleSystem effect = go.GetComponent<ParticleSystem> ();
+			if (go.GetComponent<Rigidbody> () != null || collider != null && collider.enabled && go.transform.localScale.x != 0f || go.name == "Highway1" || go.name == "Highway2") {
+				Console.WriteLine (go.name + (go.tag == "Untagged" ? "" : " [" + go.tag + "]") + " at " + go.transform.position);
+			}
+			if (camera != null) {
+				Console.WriteLine (go.name + " at " + go.transform.position + " angles " + go.transform.localEulerAngles);
+			}
+			if (light != null) {
+				Console.WriteLine (go.name + " at " + go.transform.position + " colour " + light.color);
+			}
+			if (effect != null && effect.isPlaying) {
+				Console.WriteLine (go.name + " playing");
 			}
 		}
 		if (DialogManager.Instance.OpenMessage != null) {

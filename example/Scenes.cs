@@ -62,6 +62,7 @@ public static class Scenes
 			Obj ("Page" + (i + 1), tutorial.movebase).transform.localPosition = new Vector3 (800f * i, 0f, 0f);
 		}
 		Fill (tutorial);
+		tutorial.backbutton.AddComponent<BackButtonController> ();
 	}
 
 	static void Game ()
@@ -98,7 +99,8 @@ public static class Scenes
 		cube.cubeover = pc.cubeOver;
 		cube.player = player;
 		pc.beamPrefab = Prefab ("Beam", "Beam");
-		pc.beamPrefab.AddComponent<BoxCollider> ().size = new Vector3 (0.5f, 0.5f, 2f);
+		// Deep enough that at the highest top speed, 700, it can't pass an obstacle between frames.
+		pc.beamPrefab.AddComponent<BoxCollider> ().size = new Vector3 (0.5f, 0.5f, 12f);
 		pc.beamPrefab.AddComponent<BeamController> ();
 		Fill (pc, "peffect", "limit", "redscreen", "tooslowText", "dangerText", "count3", "count2", "count1", "pausePanel");
 		pc.limit.GetComponent<Text> ().text = "LIMIT";

@@ -145,7 +145,10 @@ public partial class GameTests : Play
 	{
 		Load ("GameScene");
 		Engine.Run (4.6f);
-		GameObject obstacle = Put (Script<ObsObjGenerator> ().obsobjPrefab, -0.75f, 60f);
+		Drive (30f);
+		Assert.True (V >= 150f);
+		// where a beam as shallow as the obstacle would pass it between two frames
+		GameObject obstacle = Put (Script<ObsObjGenerator> ().obsobjPrefab, -0.75f, 64f);
 		Do ("tap");
 		Assert.Equal ("2", TextOf ("Tama"));
 		Assert.True (Shown ("Beam(Clone)"));
@@ -154,10 +157,14 @@ public partial class GameTests : Play
 		Engine.Run (0.5f);
 		Assert.Equal (0f, obstacle.transform.localScale.x);
 		Assert.True (GameObject.Find ("Explosion01b").GetComponent<ParticleSystem> ().isPlaying);
-		Engine.Run (1.5f);
+		Assert.True (obstacle.transform.position.z < P.z);
 		Assert.Equal ("3", TextOf ("Life"));
+		Do ("screen");
+		Assert.Contains ("Explosion01b playing\n", output.ToString ());
+		Assert.DoesNotContain ("[ObsObj] at " + obstacle.transform.position, output.ToString ());
+		Drive (1.5f);
 		foreach (string left in new[] { "1", "0", "0" }) {
-			Engine.Run (2f);
+			Drive (2f);
 			Do ("tap");
 			Assert.Equal (left, TextOf ("Tama"));
 		}

@@ -28,6 +28,8 @@ public class ShopTests : Play
 		Assert.Equal (2, PlayerPrefsX.GetIntArray ("SUSHI LOCK") [2]);
 		Assert.True (Shown ("boughtText1") && !Shown ("buyPanel"));
 		Assert.False (GameObject.Find ("button1").GetComponent<Button> ().interactable);
+		Do ("screen");
+		Assert.Contains ("[button1] disabled\n", output.ToString ());
 		Do ("click ShopDirector ItemButtonDown 0");
 		Assert.True (Shown ("notbuyPanel") && !Shown ("buyPanel"));
 		Do ("click ShopDirector PushBackButton");

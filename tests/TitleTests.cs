@@ -143,6 +143,9 @@ public class TitleTests : Play
 		Do ("click MuteButton MuteButtonDown");
 		Image icon = GameObject.Find ("MuteButton").GetComponent<Image> ();
 		Assert.Equal ((0f, "buttonPicture0", 1), (AudioListener.volume, icon.sprite.name, PlayerPrefs.GetInt ("MUTE")));
+		Do ("screen");
+		Assert.Contains ("volume 0\n", output.ToString ());
+		Assert.Contains ("[MuteButton] picture buttonPicture0\n", output.ToString ());
 		Load ("TitleScene");
 		icon = GameObject.Find ("MuteButton").GetComponent<Image> ();
 		Assert.Equal ((0f, "buttonPicture0"), (AudioListener.volume, icon.sprite.name));

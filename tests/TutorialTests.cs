@@ -6,6 +6,8 @@ public class TutorialTests : Play
 	[Fact]
 	public void U1_PagesSlideOneAtATimeThenStartOrGoHome ()
 	{
+		// the first launch seeds the saved progress
+		Load ("TitleScene");
 		Load ("Tutorial");
 		TutorialDirector tutorial = Script<TutorialDirector> ();
 		Assert.True (Shown ("startbutton") && !Shown ("homebutton") && !Shown ("backbutton"));
@@ -22,8 +24,11 @@ public class TutorialTests : Play
 
 		Load ("Tutorial");
 		Assert.True (!Shown ("startbutton") && Shown ("homebutton") && Shown ("backbutton"));
-		Do ("click TutorialDirector HomeButtonDown");
-		Engine.Run (0.5f);
-		Assert.Equal ("TitleScene", Scene);
+		foreach (string button in new[] { "TutorialDirector HomeButtonDown", "backbutton PushBackButton" }) {
+			Load ("Tutorial");
+			Do ("click " + button);
+			Engine.Run (0.5f);
+			Assert.Equal ("TitleScene", Scene);
+		}
 	}
 }

@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
+using UnityEngine;
 
 namespace NCMB {
 	// One saved record: its class name, objectId and fields.
@@ -19,8 +20,16 @@ namespace NCMB {
 			return string.IsNullOrEmpty(path) ? "ncmb-store.json" : path;
 		}
 
+		// With no network every call fails, as the backend can't be reached.
+		public static void Reach() {
+			if (Application.internetReachability == NetworkReachability.NotReachable) {
+				throw new NCMBException("no network");
+			}
+		}
+
 		// A missing file is an empty store; an unreadable or corrupt one is an error.
 		public static List<NCMBRecord> Load() {
+			Reach();
 			try {
 				if (!File.Exists(Path())) {
 					return new List<NCMBRecord>();
@@ -47,6 +56,7 @@ namespace NCMB {
 		}
 
 		public static void Write(List<NCMBRecord> records) {
+			Reach();
 			try {
 				File.WriteAllText(Path(), JsonSerializer.Serialize(records, new JsonSerializerOptions { WriteIndented = true }));
 			} catch (Exception e) {

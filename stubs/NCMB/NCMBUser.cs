@@ -58,6 +58,12 @@ namespace NCMB {
 		}
 
 		public static void LogOutAsync(NCMBCallback callback) {
+			try {
+				NCMBStore.Reach();
+			} catch (NCMBException e) {
+				callback(e);
+				return;
+			}
 			currentUser = null;
 			callback(null);
 		}

@@ -71,6 +71,11 @@ namespace UnityEngine
 		}
 
 		public static Color white { get { return new Color (1f, 1f, 1f, 1f); } }
+
+		public override string ToString ()
+		{
+			return "(" + r.ToString ("F2") + ", " + g.ToString ("F2") + ", " + b.ToString ("F2") + ", " + a.ToString ("F2") + ")";
+		}
 	}
 
 	public struct Color32
