@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-public partial class GameTests : Play
+public class GameTests : Play
 {
 	static readonly HashSet<string> seen = new HashSet<string> ();
 

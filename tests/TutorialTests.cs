@@ -22,10 +22,9 @@ public class TutorialTests : Play
 		Engine.Run (0.5f);
 		Assert.Equal ((1, "GameScene"), (PlayerPrefs.GetInt ("TUTORIAL"), Scene));
 
-		Load ("Tutorial");
-		Assert.True (!Shown ("startbutton") && Shown ("homebutton") && Shown ("backbutton"));
 		foreach (string button in new[] { "TutorialDirector HomeButtonDown", "backbutton PushBackButton" }) {
 			Load ("Tutorial");
+			Assert.True (!Shown ("startbutton") && Shown ("homebutton") && Shown ("backbutton"));
 			Do ("click " + button);
 			Engine.Run (0.5f);
 			Assert.Equal ("TitleScene", Scene);
