@@ -15,7 +15,7 @@ public class AdfurikunUtility : MonoBehaviour
 		Debug.Log("[ad] banner " + index + " hidden");
 	}
 
-	// The interstitial closes at once.
+	// The interstitial closes on the next frame.
 	public void showIntersAd(GameObject src, int index)
 	{
 		Debug.Log("[ad] interstitial " + index + " shown");
