@@ -157,12 +157,12 @@ public class ResultsTests : Play
 		Do ("dialog yes");
 		Assert.Contains ("[quit]", output.ToString ());
 		Do ("click GameoverDirector HomeButtonDown");
-		Engine.Run (0.5f);
+		Engine.Run (0.6f);
 		Assert.Equal ("TitleScene", Scene);
 		Assert.Contains ("[ad] interstitial", output.ToString ());
 		Results (0, 1);
 		Do ("click GameoverDirector RetryButtonDown");
-		Engine.Run (0.5f);
+		Engine.Run (0.6f);
 		Assert.Equal ("GameScene", Scene);
 	}
 

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's player loop: the host calls Frame() for each frame of 1/60 s.
-// Start, physics and triggers, Update, coroutines, then destroys and scene loads at the end of
-// the frame.
+// A scene load asked for in the frame before, Start, physics and triggers, Update, coroutines,
+// then destroys at the end of the frame.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -19,6 +19,7 @@ namespace UnityEngine
 		{
 			frameCount++;
 			Time.deltaTime = Time.timeScale / 60f;
+			SceneManagement.SceneManager.LoadPending ();
 			foreach (MonoBehaviour mb in Scripts ()) {
 				if (!mb.started) {
 					mb.started = true;
@@ -54,7 +55,6 @@ namespace UnityEngine
 				Remove (go);
 			}
 			destroyQueue.Clear ();
-			SceneManagement.SceneManager.EndFrame ();
 			Input.SetMouse (false, false, false, Input.mousePosition);
 			Input.keys.Clear ();
 		}
@@ -254,7 +254,7 @@ namespace UnityEngine.SceneManagement
 			return new Scene { name = active };
 		}
 
-		internal static void EndFrame ()
+		internal static void LoadPending ()
 		{
 			if (pending == null) {
 				return;
