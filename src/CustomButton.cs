@@ -132,13 +132,13 @@ public class CustomButton : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
             return;
         }
 
-        if (_eventType == EventType.ButtonUp)
+        // Unity sends the release to the pressed object even when it happens outside, so ButtonUp
+        // events fire only while the press was not cancelled by leaving.
+        if (_eventType == EventType.ButtonUp && _isPress)
         {
             ButtonRun();
         }
 
-        // Unity sends the release to the pressed object even when it happens outside, so ButtonUp
-        // events still fire there.
         ReScale();
 
         // カラー変更
@@ -150,7 +150,7 @@ public class CustomButton : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
     /// </summary>
     public void OnPointerExit(PointerEventData eventData)
     {
-        // Leaving only restores size. The pressed color stays until release.
+        // Leaving restores size and cancels the press. The pressed color stays until release.
         ReScale();
     }
 

@@ -96,6 +96,7 @@ public class GameDirector : MonoBehaviour
         PlayerPrefs.SetInt("PRE ACC SCORE", accscore);
         cont = 0;
         adfmovieint = GameObject.Find("AdfurikunMovieInterstitialUtility");
+        amiu = adfmovieint.GetComponent<AdfurikunMovieInterstitialUtility>();
         adfmoviereword = GameObject.Find("AdfurikunMovieRewardUtility");
         amru = adfmoviereword.GetComponent<AdfurikunMovieRewardUtility>();
         adf = GameObject.Find("AdfurikunUtility");
@@ -312,10 +313,8 @@ public class GameDirector : MonoBehaviour
         total += kpoint;
         accscore += score;
         PlayerPrefs.SetInt(key, highscore);
-        // Saves this run's top speed and last distance, not the best values, under the best speed
-        // and distance keys.
-        PlayerPrefs.SetFloat(key2, maxspeed);
-        PlayerPrefs.SetFloat(key3, maxdistance);
+        PlayerPrefs.SetFloat(key2, bestspeed);
+        PlayerPrefs.SetFloat(key3, bestdistance);
         PlayerPrefs.SetInt("TOTAL POINT", total);
         PlayerPrefs.SetInt("GET POINT", kpoint);
         PlayerPrefs.SetInt("ACC SCORE", accscore);

@@ -828,6 +828,7 @@ public class GameoverDirector : MonoBehaviour
             total += getpoint;
             getpoint *= 2;
             upicon.SetActive(true);
+            pointupfinish = true;
         }
     }
 

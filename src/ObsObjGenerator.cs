@@ -295,9 +295,9 @@ public class ObsObjGenerator : MonoBehaviour {
 					prefab3.transform.position = new Vector3 (0f, -0.75f, pregeneflag + 1000f);	// 動く障害物を発射地点に生成する
 				} else {
 					prefab1.transform.position = new Vector3 (-5f, -0.75f, pregeneflag + 1000f);		// 障害物１つ目を発射地点に生成する
-					prefab2.transform.position = new Vector3 (5f, -0.75f, pregeneflag + 1000f-0.5f);	// 障害物２つ目を発射地点に生成する
+					prefab2.transform.position = new Vector3 (5f, -0.75f, pregeneflag + 1000f);		// 障害物２つ目を発射地点に生成する
 
-					shad1.transform.position = new Vector3 (-5f, -0.7f, pregeneflag + 1000f);		// 影１つ目を発射地点に生成する
+					shad1.transform.position = new Vector3 (-5f, -0.7f, pregeneflag + 1000f-0.5f);	// 影１つ目を発射地点に生成する
 					shad2.transform.position = new Vector3 (5f, -0.7f, pregeneflag + 1000f-0.5f);	// 影２つ目を発射地点に生成する
 				}
 

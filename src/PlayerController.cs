@@ -143,6 +143,8 @@ public class PlayerController : MonoBehaviour
 				sound04 = sounds [3];
 				sound05 = sounds [4];
 				inputflag = false;
+				movedir = 0;
+				moveflag = false;
 				timer = 0f;
 				second = 0f;
 				camstartposx = 7f;

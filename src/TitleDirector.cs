@@ -187,6 +187,7 @@ public class TitleDirector : MonoBehaviour {
 			sushiobj[sushizyun[i] - 1].transform.position = new Vector3(i*2, 0, 0);
 		}
 
+		chrno = PlayerPrefs.GetInt("CHR POINTER");
 		// Shifts the base left so the selected character sits at x=0; chrno 3 gives sposx -4.
 		sposx = -2 * (chrno - 1);
 
@@ -276,6 +277,7 @@ public class TitleDirector : MonoBehaviour {
 		{
 			button[i].GetComponent<Image>().sprite = buttonPicture[0];
 		}
+		rate = 0;
 		ratePanel.SetActive(true);
 	}
 
@@ -472,11 +474,11 @@ public class TitleDirector : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Ignored while a right slide is running so a slot is not skipped mid-animation.
+	/// Ignored while a slide is running so a slot is not skipped mid-animation.
 	/// </summary>
 	public void RightButtonDown()
 	{
-		if (chrmoveright == false)
+		if (chrmoveright == false && chrmoveleft == false)
 		{
 			sound03.PlayOneShot(sound03.clip);
 			chrno++;
@@ -492,7 +494,7 @@ public class TitleDirector : MonoBehaviour {
 
 	public void LeftButtonDown()
 	{
-		if (chrmoveleft == false)
+		if (chrmoveleft == false && chrmoveright == false)
 		{
 			sound03.PlayOneShot(sound03.clip);
 			chrno--;

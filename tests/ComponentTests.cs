@@ -67,6 +67,10 @@ public class ComponentTests : Play
 		Assert.Equal (1, runs);
 		button.OnPointerUp (e);
 		Assert.Equal (2, runs);
+		button.OnPointerDown (e);
+		button.OnPointerExit (e);
+		button.OnPointerUp (e);
+		Assert.Equal (2, runs);
 
 		button.SetEnable (false);
 		button.OnPointerDown (e);

@@ -409,6 +409,7 @@ public class GameTests : Play
 			PlayerPrefs.SetInt ("HIGH SCORE", high);
 			PlayerPrefs.SetInt ("TOTAL POINT", 10);
 			PlayerPrefs.SetInt ("ACC SCORE", 100);
+			PlayerPrefs.SetFloat ("MAX SPEED", 999f);
 			Load ("GameScene");
 			// the last results scene paused the game behind its hint
 			Time.timeScale = 1f;
@@ -422,6 +423,7 @@ public class GameTests : Play
 			Assert.Equal (scene, Scene);
 			Assert.Equal (drive > 5f, score >= 5000);
 			Assert.Equal (Math.Max (high, score), PlayerPrefs.GetInt ("HIGH SCORE"));
+			Assert.Equal (score > high ? GameDirector.GetMaxSpeed () : 999f, PlayerPrefs.GetFloat ("MAX SPEED"));
 			Assert.Equal (10 + GameDirector.GetPoint (), PlayerPrefs.GetInt ("TOTAL POINT"));
 			Assert.Equal (100 + score, PlayerPrefs.GetInt ("ACC SCORE"));
 		}

@@ -30,6 +30,7 @@ public class TitleTests : Play
 		PlayerPrefs.SetInt ("FIRST START", 1);
 		PlayerPrefsX.SetIntArray ("SUSHI LIST", list);
 		PlayerPrefs.SetInt ("SUSHI POINTER", chr.Length - 1);
+		PlayerPrefs.SetInt ("CHR POINTER", 1);
 	}
 
 	// The character in the middle of the screen.
@@ -61,6 +62,10 @@ public class TitleTests : Play
 		Assert.Equal (("Sushi5", true, false), (Selected (), Arrow ("leftbutton"), Arrow ("rightbutton")));
 		Press ("LeftButtonDown");
 		Assert.Equal (("Sushi3", true, true), (Selected (), Arrow ("leftbutton"), Arrow ("rightbutton")));
+		// a press during a slide is ignored
+		Press ("RightButtonDown", 0f);
+		Press ("LeftButtonDown");
+		Assert.Equal (("Sushi5", true, false), (Selected (), Arrow ("leftbutton"), Arrow ("rightbutton")));
 	}
 
 	[Fact]
@@ -75,7 +80,7 @@ public class TitleTests : Play
 		PlayerPrefs.SetInt ("TUTORIAL", 1);
 		Load ("TitleScene");
 		Press ("StartButtonDown");
-		Assert.Equal ((4, 1, "GameScene"), (PlayerPrefs.GetInt ("MY CHR"), PlayerPrefs.GetInt ("CHR POINTER"), Scene));
+		Assert.Equal ((7, 2, "GameScene"), (PlayerPrefs.GetInt ("MY CHR"), PlayerPrefs.GetInt ("CHR POINTER"), Scene));
 	}
 
 	[Fact]
