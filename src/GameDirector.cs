@@ -319,6 +319,7 @@ public class GameDirector : MonoBehaviour
         PlayerPrefs.SetInt("GET POINT", kpoint);
         PlayerPrefs.SetInt("ACC SCORE", accscore);
         goflag = false;
+        ContinueWindow.SetActive(false);
         // Only a new high score of at least 5000 leads to the score saving scene; all other runs
         // go to the game over scene.
         if ((highscoreflag == true) && (score >= 5000))

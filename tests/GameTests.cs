@@ -418,6 +418,7 @@ public class GameTests : Play
 			Crash (3);
 			Engine.Run (2f);
 			Do ("click GameDirector NoButtonDown");
+			Assert.False (Shown ("ContinueWindow"));
 			Engine.Run (3.1f);
 			int score = GameDirector.GetScore ();
 			Assert.Equal (scene, Scene);
