@@ -39,15 +39,15 @@ public class AccItemGenerator : MonoBehaviour {
 			//アイテム生成処理
 			if(supercount == 10){
 				if(Random.Range(0,100) > 70){
-					go = Instantiate(superPrefab) as GameObject;
+					go = Instantiate(superPrefab);
 				}else{
-					go = Instantiate(accitemPrefab) as GameObject;
+					go = Instantiate(accitemPrefab);
 				}
 				supercount = 0;
 			}else if(breaktimer >= 60f && Random.Range(0,100) > 90){
-				go = Instantiate(breakPrefab) as GameObject;
+				go = Instantiate(breakPrefab);
 			}else{
-				go = Instantiate(accitemPrefab) as GameObject;
+				go = Instantiate(accitemPrefab);
 			}
 
 			rangex = Random.Range(-1.0f,1.0f);

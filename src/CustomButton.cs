@@ -174,7 +174,7 @@ public class CustomButton : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
     {
         // _nativeSize is captured once in Awake, so any later scale change is overwritten on
         // release.
-        gameObject.transform.localScale = _nativeSize; ;
+        gameObject.transform.localScale = _nativeSize;
         _isPress = false;
     }
 

@@ -513,7 +513,7 @@ public class PlayerController : MonoBehaviour
 								moveflag = false;
 						} else {
 								if (zandan > 0) {
-										GameObject bullet = Instantiate (beamPrefab);
+										Instantiate (beamPrefab);
 										sound03.PlayOneShot (sound03.clip);
 										zandan--;
 								}

@@ -25,7 +25,7 @@ public class SpotlightGenerator : MonoBehaviour {
 		between = 1000f;
 
 		if (geneflag - pregeneflag > between) {
-			GameObject clone = (GameObject)Instantiate(spotlight);
+			GameObject clone = Instantiate(spotlight);
 			// Placed 2000 ahead of the last spawn point so it appears before the player reaches
 			// it.
 			clone.transform.position = new Vector3 (0f, 30f, pregeneflag + 2000f);
