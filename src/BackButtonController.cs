@@ -6,10 +6,10 @@ public class BackButtonController : MonoBehaviour {
 
 	public void PushBackButton()
 	{
-		StartCoroutine("Example3");
+		StartCoroutine("Gohome");
 	}
 
-	IEnumerator Example3()
+	IEnumerator Gohome()
 	{
 		// Waits half a second before switching to the title scene.
 		yield return new WaitForSeconds(0.5f);

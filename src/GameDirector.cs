@@ -324,11 +324,11 @@ public class GameDirector : MonoBehaviour
         // go to the game over scene.
         if ((highscoreflag == true) && (score >= 5000))
         {
-            StartCoroutine("Wait2");
+            StartCoroutine("GoSaveScore");
         }
         else
         {
-            StartCoroutine("Wait");
+            StartCoroutine("GoGameover");
         }
     }
 
@@ -448,13 +448,13 @@ public class GameDirector : MonoBehaviour
     /// <summary>
     /// Both waits hold the game over text on screen for 3 s before the next scene loads.
     /// </summary>
-    IEnumerator Wait()
+    IEnumerator GoGameover()
     {
         yield return new WaitForSeconds(3);
         SceneManager.LoadScene("GameoverScene");
     }
 
-    IEnumerator Wait2()
+    IEnumerator GoSaveScore()
     {
         yield return new WaitForSeconds(3);
         SceneManager.LoadScene("SaveScore");

@@ -376,7 +376,7 @@ public class GameoverDirector : MonoBehaviour
 
         sound01.PlayOneShot(sound01.clip);
 
-        StartCoroutine("Example5");
+        StartCoroutine("PointUp");
     }
 
     /// <summary>
@@ -647,7 +647,7 @@ public class GameoverDirector : MonoBehaviour
         }
         else
         {
-            StartCoroutine("Example");
+            StartCoroutine("GoGame");
         }
 
         buttonkind = 1;
@@ -674,7 +674,7 @@ public class GameoverDirector : MonoBehaviour
     {
        if (buttonkind == 1)
          {
-        StartCoroutine("Example");
+        StartCoroutine("GoGame");
         }
        else if (buttonkind == 2)
          {
@@ -688,13 +688,13 @@ public class GameoverDirector : MonoBehaviour
     /// </summary>
     void AdfurikunIntersAdCustomClose(int index)
     {
-        StartCoroutine("Example");
+        StartCoroutine("GoGame");
     }
     void AdfurikunIntersAdNotDisplayed(int index)
     {
         if (buttonkind == 1)
         {
-            StartCoroutine("Example");
+            StartCoroutine("GoGame");
         }
         else if (buttonkind == 2)
         {
@@ -707,7 +707,7 @@ public class GameoverDirector : MonoBehaviour
     public void ShopButtonDown()
     {
         sound01.PlayOneShot(sound01.clip);
-        StartCoroutine("Example3");
+        StartCoroutine("GoShop");
         //寿司ショップへ
     }
 
@@ -715,7 +715,7 @@ public class GameoverDirector : MonoBehaviour
     {
 
         sound01.PlayOneShot(sound01.clip);
-        StartCoroutine("Example6");
+        StartCoroutine("OpenForm");
     }
 
 
@@ -747,14 +747,14 @@ public class GameoverDirector : MonoBehaviour
     /// Each scene-change coroutine here waits 0.5 s of scaled time, so it stalls while
     /// Time.timeScale is 0.
     /// </summary>
-    IEnumerator Example()
+    IEnumerator GoGame()
     {
         yield return new WaitForSeconds(0.5f);
         loading.SetActive(true);
         SceneManager.LoadScene("GameScene");    //タメがあるシーン
     }
 
-    IEnumerator Example3()
+    IEnumerator GoShop()
     {
         yield return new WaitForSeconds(0.5f);
         SceneManager.LoadScene("Shop");     //タメがあるシーン
@@ -813,7 +813,7 @@ public class GameoverDirector : MonoBehaviour
     /// <summary>
     /// Outside Android the doubling runs without a video and changes only the in-memory values.
     /// </summary>
-    IEnumerator Example5()
+    IEnumerator PointUp()
     {
         yield return new WaitForSeconds(0.5f);
 
@@ -833,7 +833,7 @@ public class GameoverDirector : MonoBehaviour
     }
 
 
-    IEnumerator Example6()
+    IEnumerator OpenForm()
     {
         string url = "https://feedback.example/form";
         yield return new WaitForSeconds(0.5f);

@@ -182,16 +182,16 @@ public class LeaderBoardManager : MonoBehaviour
     public void PushBackButton()
     {
         sound01.PlayOneShot(sound01.clip);
-        StartCoroutine("Example3");
+        StartCoroutine("Gohome");
     }
 
     public void PushReturnButton()
     {
         sound01.PlayOneShot(sound01.clip);
-        StartCoroutine("Example3");
+        StartCoroutine("Gohome");
     }
 
-    IEnumerator Example3()
+    IEnumerator Gohome()
     {
         yield return new WaitForSeconds(0.5f);
         SceneManager.LoadScene("TitleScene");     //タメがあるシーン

@@ -231,10 +231,10 @@ public class ShopDirector : MonoBehaviour {
 	public void PushBackButton(){   
 		sound02.PlayOneShot (sound02.clip);
 		// Runs the coroutine by name so the back sound can play before the scene changes.
-		StartCoroutine ("Example3");   											
+		StartCoroutine ("Gohome");   											
 	}
 
-	private IEnumerator Example3() {
+	private IEnumerator Gohome() {
 		yield return new WaitForSeconds(0.5f);
 		UnityEngine.SceneManagement.SceneManager.LoadScene("TitleScene");
 	}

@@ -388,7 +388,7 @@ public class TitleDirector : MonoBehaviour {
 	public void RecommendButton()
 	{
 		sound01.PlayOneShot(sound01.clip);
-		StartCoroutine("Example6");
+		StartCoroutine("ShowRecommend");
 	}
 
 	/// <summary>
@@ -418,7 +418,7 @@ public class TitleDirector : MonoBehaviour {
 	public void OptionButtonDown()
 	{
 		sound01.PlayOneShot(sound01.clip);
-		StartCoroutine("Example7");
+		StartCoroutine("OpenOption");
 	}
 
 	public void OptionCloseButtonDown()
@@ -515,43 +515,43 @@ public class TitleDirector : MonoBehaviour {
 		// A player who has never finished the tutorial is sent to it before the first game.
 		if (tuto == 0)
 		{
-			StartCoroutine("Example4");
+			StartCoroutine("GoTutorial");
 		}
 		else
 		{
-			StartCoroutine("Example");
+			StartCoroutine("GoGame");
 		}
 	}
 
 	public void MailButtonDown()
 	{
 		sound01.PlayOneShot(sound01.clip);
-		StartCoroutine("Example5");
+		StartCoroutine("OpenForm");
 	}
 
 	public void RankingButtonDown()
 	{
 		sound01.PlayOneShot(sound01.clip);
-		StartCoroutine("Example2");
+		StartCoroutine("GoRanking");
 	}
 
 	public void ShopButtonDown()
 	{
 		sound01.PlayOneShot(sound01.clip);
-		StartCoroutine("Example3");
+		StartCoroutine("GoShop");
 	}
 
 	public void TutoButtonDown()
 	{
 		sound01.PlayOneShot(sound01.clip);
 
-		StartCoroutine("Example4");
+		StartCoroutine("GoTutorial");
 	}
 
 	/// <summary>
-	/// Each Example coroutine waits 0.5 s so the button sound can play before the scene changes.
+	/// Each of these coroutines waits 0.5 s so the button sound can play before the scene changes.
 	/// </summary>
-	IEnumerator Example()
+	IEnumerator GoGame()
 	{
 		yield return new WaitForSeconds(0.5f);
 
@@ -560,21 +560,21 @@ public class TitleDirector : MonoBehaviour {
 		SceneManager.LoadScene("GameScene");
 	}
 
-	IEnumerator Example2()
+	IEnumerator GoRanking()
 	{
 		yield return new WaitForSeconds(0.5f);
 
 		SceneManager.LoadScene("Ranking");
 	}
 
-	IEnumerator Example3()
+	IEnumerator GoShop()
 	{
 		yield return new WaitForSeconds(0.5f);
 
 		SceneManager.LoadScene("Shop");
 	}
 
-	IEnumerator Example4()
+	IEnumerator GoTutorial()
 	{
 		yield return new WaitForSeconds(0.5f);
 		au.hideBannerAd(1);
@@ -582,14 +582,14 @@ public class TitleDirector : MonoBehaviour {
 	}
 
 
-	IEnumerator Example5()
+	IEnumerator OpenForm()
 	{
 		string url = "https://forms.example/inquiry";
 		yield return new WaitForSeconds(0.5f);
 		Application.OpenURL(url);
 	}
 
-	IEnumerator Example6()
+	IEnumerator ShowRecommend()
 	{
 		yield return new WaitForSeconds(0.5f);
 		AndroidJavaObject plugin = new AndroidJavaObject("jp.basicinc.gamefeat.android.sdk.controller.GameFeatAppController");
@@ -602,7 +602,7 @@ public class TitleDirector : MonoBehaviour {
 	/// Syncs the toggles to the saved flick mode before showing options; flick is toggled again by
 	/// FlickToggleChange on every toggle change.
 	/// </summary>
-	IEnumerator Example7()
+	IEnumerator OpenOption()
 	{
 		yield return new WaitForSeconds(0.5f);
 

@@ -104,7 +104,7 @@ public class TutorialDirector : MonoBehaviour {
     public void HomeButtonDown()
     {
         GetComponent<AudioSource>().Play();
-        StartCoroutine("Examplehome");
+        StartCoroutine("Gohome");
     }
 
     public void StartButtonDown()
@@ -115,16 +115,16 @@ public class TutorialDirector : MonoBehaviour {
         {
             PlayerPrefs.SetInt("TUTORIAL", 1);
         }
-        StartCoroutine("Example");
+        StartCoroutine("GoGame");
     }
 
-    IEnumerator Example()
+    IEnumerator GoGame()
     {
         yield return new WaitForSeconds(0.5f);
         SceneManager.LoadScene("GameScene");
     }
 
-    IEnumerator Examplehome()
+    IEnumerator Gohome()
     {
         yield return new WaitForSeconds(0.5f);
         SceneManager.LoadScene("TitleScene");
