@@ -12,9 +12,9 @@ public class CameraController : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		//カメラ設定
-		var ldr = player.transform.position;
+		var playerpos = player.transform.position;
 		// Keeps the camera 4 units up and 6 units behind the player, following x.
-		transform.position = new Vector3(ldr.x, 4.0f, ldr.z - 6);
+		transform.position = new Vector3(playerpos.x, 4.0f, playerpos.z - 6);
 
 	}
 }

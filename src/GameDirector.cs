@@ -43,9 +43,9 @@ public class GameDirector : MonoBehaviour
     private static bool pointdisp;
     private static float pointrange;
     private float disptimer;
-    private string key = "HIGH SCORE";
-    private string key2 = "MAX SPEED";
-    private string key3 = "MAX DISTANCE";
+    private string highscoreKey = "HIGH SCORE";
+    private string maxspeedKey = "MAX SPEED";
+    private string maxdistanceKey = "MAX DISTANCE";
     private string windowmes;
     public GameObject pausePanel;
     public GameObject errorPanel;
@@ -56,7 +56,6 @@ public class GameDirector : MonoBehaviour
     private AdfurikunUtility au = new AdfurikunUtility();
     private SCENE_STATE sceneState;
     private bool initialized;
-    private static Action<bool> dv;
 
     private enum SCENE_STATE
     {
@@ -83,9 +82,9 @@ public class GameDirector : MonoBehaviour
         kpoint = 0;
         gameoverText.SetActive(false);
         ContinueWindow.SetActive(false);
-        highscore = PlayerPrefs.GetInt(key, 0);
-        bestspeed = PlayerPrefs.GetFloat(key2, 0f);
-        bestdistance = PlayerPrefs.GetFloat(key3, 0f);
+        highscore = PlayerPrefs.GetInt(highscoreKey, 0);
+        bestspeed = PlayerPrefs.GetFloat(maxspeedKey, 0f);
+        bestdistance = PlayerPrefs.GetFloat(maxdistanceKey, 0f);
         total = PlayerPrefs.GetInt("TOTAL POINT");
         zandansu = PlayerController.ReturnZandan();
         highscoreflag = false;
@@ -312,9 +311,9 @@ public class GameDirector : MonoBehaviour
     {
         total += kpoint;
         accscore += score;
-        PlayerPrefs.SetInt(key, highscore);
-        PlayerPrefs.SetFloat(key2, bestspeed);
-        PlayerPrefs.SetFloat(key3, bestdistance);
+        PlayerPrefs.SetInt(highscoreKey, highscore);
+        PlayerPrefs.SetFloat(maxspeedKey, bestspeed);
+        PlayerPrefs.SetFloat(maxdistanceKey, bestdistance);
         PlayerPrefs.SetInt("TOTAL POINT", total);
         PlayerPrefs.SetInt("GET POINT", kpoint);
         PlayerPrefs.SetInt("ACC SCORE", accscore);
@@ -417,11 +416,11 @@ public class GameDirector : MonoBehaviour
     /// </summary>
     private void MovieRewardCallback(ArrayList vars)
     {
-        int i = (int)vars[0];
-        string str1 = (string)vars[1];
-        string str2 = (string)vars[2];
+        int status = (int)vars[0];
+        string kind = (string)vars[1];
+        string message = (string)vars[2];
 
-        switch (i)
+        switch (status)
         {
             case (int)AdfurikunMovieRewardUtility.ADF_MovieStatus.INVALID_STATUS:
                 break;

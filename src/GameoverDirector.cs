@@ -186,9 +186,9 @@ public class GameoverDirector : MonoBehaviour
 
         // This object needs at least two AudioSource components: index 0 for clicks and 1 for the
         // level-up sound. sound03 is not assigned here.
-        AudioSource[] as01 = GetComponents<AudioSource>();
-        sound01 = as01[0];
-        sound02 = as01[1];
+        AudioSource[] sounds = GetComponents<AudioSource>();
+        sound01 = sounds[0];
+        sound02 = sounds[1];
 
         lvscore = 10000;
 

@@ -82,9 +82,9 @@ public class LeaderBoardManager : MonoBehaviour
         });
 
         // Needs two AudioSources: index 0 for back and return, index 1 for paging.
-        AudioSource[] as01 = GetComponents<AudioSource>();
-        sound01 = as01[0];
-        sound02 = as01[1];
+        AudioSource[] sounds = GetComponents<AudioSource>();
+        sound01 = sounds[0];
+        sound02 = sounds[1];
     }
 
     // Update is called once per frame

@@ -95,7 +95,7 @@ public class PlayerController : MonoBehaviour
 		/// </summary>
 		private static Rigidbody rigid = new Rigidbody ();
 		public static int life = 3;
-		private float a;
+		private float camdivisor;
 		private static float contspeed;
 		private static int contflag;
 		private static int contstart;
@@ -325,7 +325,7 @@ public class PlayerController : MonoBehaviour
 								goText.SetActive (false);
 						}
 				}
-				a = 14f;
+				camdivisor = 14f;
 				if (timer >= 1.5f) {
 						// Easing stops at 3 s or at 90 frames, whichever comes first. camtimer and
 						// camcounter keep counting after that.
@@ -333,17 +333,17 @@ public class PlayerController : MonoBehaviour
 								// Each frame the camera closes 1/14 of the remaining gap; going
 								// from y 40 to 15.53, the first step is about 1.75. This counts
 								// frames, so the duration depends on frame rate.
-								cx = (camendposx - camposx) / a;
+								cx = (camendposx - camposx) / camdivisor;
 								camposx += cx;	
-								cy = (camendposy - camposy) / a;
+								cy = (camendposy - camposy) / camdivisor;
 								camposy += cy;
-								cz = (camendposz - camposz) / a;
+								cz = (camendposz - camposz) / camdivisor;
 								camposz += cz;
-								crx = (camendrotx - camrotx) / a;
+								crx = (camendrotx - camrotx) / camdivisor;
 								camrotx += crx;
-								cry = (camendroty - camroty) / a;
+								cry = (camendroty - camroty) / camdivisor;
 								camroty += cry;
-								crz = (camendrotz - camrotz) / a;
+								crz = (camendrotz - camrotz) / camdivisor;
 								camrotz += crz;
 						}
 						camtimer += Time.deltaTime;	
@@ -699,11 +699,11 @@ public class PlayerController : MonoBehaviour
 				if (other.gameObject.tag == "ObsObj" && stopflag == false && contflag != 1) {
 						if (life == 1) {
 								stopflag = true;
-								float temp = rigid.velocity.z;
-								if (temp <= 150) {
-										temp = 150f;
+								float gameoverspeed = rigid.velocity.z;
+								if (gameoverspeed <= 150) {
+										gameoverspeed = 150f;
 								}
-								PlayerPrefs.SetFloat ("GAMEOVER SPEED", temp);
+								PlayerPrefs.SetFloat ("GAMEOVER SPEED", gameoverspeed);
 						} else {
 								vector.z -= 80;
 						}

@@ -84,7 +84,6 @@ public class TitleDirector : MonoBehaviour {
 
 	private SCENE_STATE sceneState;
 	private bool initialized;
-	private static System.Action<bool> ec;
 
 	// Use this for initialization
 	void Start()
