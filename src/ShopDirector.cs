@@ -73,7 +73,7 @@ public class ShopDirector : MonoBehaviour {
 
 		// Slot 0 is skipped, so unlockText, panel, button and boughtText index n-1 pairs with
 		// sushilock and unlocklevel index n.
-		for (int n = 1; n < 11; n++) {
+		for (int n = 1; n < sushimax; n++) {
 			if (Application.systemLanguage == SystemLanguage.Japanese) {
 				unlockText [n - 1].GetComponent<Text> ().text = "レベル" + unlocklevel [n].ToString ("D") + "で開放";
 			} else {
@@ -81,7 +81,7 @@ public class ShopDirector : MonoBehaviour {
 			}
 		}
 
-		for (int n = 1; n < 11; n++) {
+		for (int n = 1; n < sushimax; n++) {
 			if (sushilock [n] == 0) {
 				// The panel covers a still-locked item; state 2 also disables the button so it
 				// cannot be bought twice.

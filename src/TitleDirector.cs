@@ -497,9 +497,9 @@ public class TitleDirector : MonoBehaviour {
 		{
 			sound03.PlayOneShot(sound03.clip);
 			chrno--;
-			if (chrno < 1)
+			if (chrno < chrmin)
 			{
-				chrno = 1;
+				chrno = chrmin;
 			}
 			chrmoveleft = true;
 		}
