@@ -13,7 +13,7 @@ public class ComponentTests : Play
 	}
 
 	[Fact]
-	public void C1_UserAuthSignsUpLogsInAndOut ()
+	public void UserAuthSignsUpLogsInAndOut ()
 	{
 		UserAuth auth = new GameObject ("Auth").AddComponent<UserAuth> ();
 		auth.signUp ("ebi", "ebi@example.com", "pw1");
@@ -28,7 +28,7 @@ public class ComponentTests : Play
 	}
 
 	[Fact]
-	public void C2_ScoreShowsPointsAndSaves ()
+	public void ScoreShowsPointsAndSaves ()
 	{
 		GameObject go = new GameObject ("Score");
 		Score score = go.AddComponent<Score> ();
@@ -44,7 +44,7 @@ public class ComponentTests : Play
 	}
 
 	[Fact]
-	public void C3_CustomButtonPressesReleasesAndRunsItsEvents ()
+	public void CustomButtonPressesReleasesAndRunsItsEvents ()
 	{
 		GameObject go = new GameObject ("Button");
 		go.transform.localScale = new Vector3 (2f, 2f, 2f);
@@ -85,7 +85,7 @@ public class ComponentTests : Play
 	}
 
 	[Fact]
-	public void C4_ShakerCameraSpinnersAndBackButton ()
+	public void ShakerCameraSpinnersAndBackButton ()
 	{
 		Vector3 stand = new Vector3 (1f, 2f, 3f);
 		GameObject target = new GameObject ("Target");

@@ -100,7 +100,7 @@ public class GameTests : Play
 	}
 
 	[Fact]
-	public void G1_IntroEasesTheCameraInShowsReadyThenGoAndOpensInputPastZ0 ()
+	public void IntroEasesTheCameraInShowsReadyThenGoAndOpensInputPastZ0 ()
 	{
 		Load ("GameScene");
 		Transform cam = GameObject.Find ("Main Camera").transform;
@@ -126,7 +126,7 @@ public class GameTests : Play
 	}
 
 	[Fact]
-	public void G2_ASwipeMovesOneLaneAndNeverPastTheOuterLanes ()
+	public void ASwipeMovesOneLaneAndNeverPastTheOuterLanes ()
 	{
 		foreach ((string platform, int flick) in new[] { ("desktop", 0), ("desktop", 1), ("android", 0), ("android", 1) }) {
 			PlayerPrefs.SetInt ("FLICK", flick);
@@ -141,7 +141,7 @@ public class GameTests : Play
 	}
 
 	[Fact]
-	public void G3_ATapFiresABeamWhileAmmoLastsAndAHitHidesTheObstacle ()
+	public void ATapFiresABeamWhileAmmoLastsAndAHitHidesTheObstacle ()
 	{
 		Load ("GameScene");
 		Engine.Run (4.6f);
@@ -172,7 +172,7 @@ public class GameTests : Play
 	}
 
 	[Fact]
-	public void G4_ItemsPushTheSpeedUpOrDownUnderASteadyDragAndTheCap ()
+	public void ItemsPushTheSpeedUpOrDownUnderASteadyDragAndTheCap ()
 	{
 		Load ("GameScene");
 		// only the items put here, on a road with no obstacles
@@ -202,7 +202,7 @@ public class GameTests : Play
 	}
 
 	[Fact]
-	public void G5_TheScoreGrowsWithTheSquareOfSpeedAndTheHudShowsTheRun ()
+	public void TheScoreGrowsWithTheSquareOfSpeedAndTheHudShowsTheRun ()
 	{
 		PlayerPrefs.SetInt ("LEVEL", 4);
 		Load ("GameScene");
@@ -232,7 +232,7 @@ public class GameTests : Play
 	}
 
 	[Fact]
-	public void G6_ObstaclesCostLivesAndTheChasingCubeEndsTheRun ()
+	public void ObstaclesCostLivesAndTheChasingCubeEndsTheRun ()
 	{
 		Load ("GameScene");
 		Engine.Run (4.6f);
@@ -270,7 +270,7 @@ public class GameTests : Play
 	}
 
 	[Fact]
-	public void G7_TheCourseIsLaidAheadClearedBehindAndHardensOverTime ()
+	public void TheCourseIsLaidAheadClearedBehindAndHardensOverTime ()
 	{
 		Load ("GameScene");
 		Engine.Run (4.6f);
@@ -301,7 +301,7 @@ public class GameTests : Play
 	}
 
 	[Fact]
-	public void G8_TheBackKeyPausesResumeGoesOnWithoutFiringAndRetireGoesHome ()
+	public void TheBackKeyPausesResumeGoesOnWithoutFiringAndRetireGoesHome ()
 	{
 		Do ("platform android");
 		Load ("GameScene");
@@ -328,7 +328,7 @@ public class GameTests : Play
 	}
 
 	[Fact]
-	public void G9_TheContinueCountsDownAndRestoresTheRunAfterTheRewardVideo ()
+	public void TheContinueCountsDownAndRestoresTheRunAfterTheRewardVideo ()
 	{
 		Do ("platform android");
 		Load ("GameScene");

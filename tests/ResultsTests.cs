@@ -31,7 +31,7 @@ public class ResultsTests : Play
 	}
 
 	[Fact]
-	public void O1_ResultsShowTheRunAndTheLevelUpUnlocksTheNextSushi ()
+	public void ResultsShowTheRunAndTheLevelUpUnlocksTheNextSushi ()
 	{
 		GameDirector.maxspeed = 250.5f;
 		GameDirector.maxdistance = 1234.5f;
@@ -68,7 +68,7 @@ public class ResultsTests : Play
 	}
 
 	[Fact]
-	public void O2_MovieDoublesThePointsInRedAndCloseDeclines ()
+	public void MovieDoublesThePointsInRedAndCloseDeclines ()
 	{
 		Do ("platform android");
 		Results (0, 1, 6000, 120);
@@ -102,7 +102,7 @@ public class ResultsTests : Play
 	}
 
 	[Fact]
-	public void O3_RatingPromptAtLevelTenAndAgainAtFifteenAfterLater ()
+	public void RatingPromptAtLevelTenAndAgainAtFifteenAfterLater ()
 	{
 		Results (Top (10), 10);
 		Assert.True (Shown ("ratePanel"));
@@ -140,7 +140,7 @@ public class ResultsTests : Play
 	}
 
 	[Fact]
-	public void O4_RetryHomeShopMailAndTheBackKey ()
+	public void RetryHomeShopMailAndTheBackKey ()
 	{
 		Results (0, 1);
 		Do ("click GameoverDirector MailButtonDown");
@@ -167,7 +167,7 @@ public class ResultsTests : Play
 	}
 
 	[Fact]
-	public void O5_TweetSharesAScreenshotWithTheScore ()
+	public void TweetSharesAScreenshotWithTheScore ()
 	{
 		GameDirector.maxspeed = 250.5f;
 		Results (0, 1);

@@ -8,7 +8,7 @@ using Xunit;
 public class SaveAndRankingTests : Play
 {
 	[Fact]
-	public void S1_TypedNameAndTheRunAreSavedToTheRanking ()
+	public void TypedNameAndTheRunAreSavedToTheRanking ()
 	{
 		Load ("TitleScene");
 		PlayerPrefs.SetInt ("MY CHR", 3);
@@ -29,7 +29,7 @@ public class SaveAndRankingTests : Play
 	}
 
 	[Fact]
-	public void R1_RankingShowsOwnRankAndPagesThroughTheTop100 ()
+	public void RankingShowsOwnRankAndPagesThroughTheTop100 ()
 	{
 		Load ("TitleScene");
 		SaveScore save = new GameObject ("Seed").AddComponent<SaveScore> ();

@@ -13,7 +13,7 @@ public class ShopTests : Play
 	}
 
 	[Fact]
-	public void H1_ShopShowsUnlockLevelsAndBuysACharacter ()
+	public void ShopShowsUnlockLevelsAndBuysACharacter ()
 	{
 		Shop (2, 150);
 		Assert.False (Shown ("panel0") || Shown ("panel1"));

@@ -5,7 +5,7 @@ using Xunit;
 public class TitleTests : Play
 {
 	[Fact]
-	public void T1_FirstLaunchSeedsProgressAndALaterLaunchKeepsIt ()
+	public void FirstLaunchSeedsProgressAndALaterLaunchKeepsIt ()
 	{
 		Load ("TitleScene");
 		Assert.Equal (new[] { 1, 0 }, PlayerPrefsX.GetIntArray ("SUSHI LIST") [0..2]);
@@ -51,7 +51,7 @@ public class TitleTests : Play
 	}
 
 	[Fact]
-	public void T2_CarouselMovesThroughOwnedCharacters ()
+	public void CarouselMovesThroughOwnedCharacters ()
 	{
 		Own (1, 3, 5);
 		Load ("TitleScene");
@@ -69,7 +69,7 @@ public class TitleTests : Play
 	}
 
 	[Fact]
-	public void T3_StartSavesTheCharacterAndGoesToTutorialFirst ()
+	public void StartSavesTheCharacterAndGoesToTutorialFirst ()
 	{
 		Own (4, 7);
 		Load ("TitleScene");
@@ -84,7 +84,7 @@ public class TitleTests : Play
 	}
 
 	[Fact]
-	public void T4_FlickToggleSavedWhenOptionsClose ()
+	public void FlickToggleSavedWhenOptionsClose ()
 	{
 		Load ("TitleScene");
 		Press ("OptionButtonDown");
@@ -98,7 +98,7 @@ public class TitleTests : Play
 	}
 
 	[Fact]
-	public void T5_RateLowAsksForInquiryAndHighForReview ()
+	public void RateLowAsksForInquiryAndHighForReview ()
 	{
 		Load ("TitleScene");
 		Press ("OptionButtonDown");
@@ -123,7 +123,7 @@ public class TitleTests : Play
 	}
 
 	[Fact]
-	public void T6_BonusCodeAddsCharacter12 ()
+	public void BonusCodeAddsCharacter12 ()
 	{
 		Load ("TitleScene");
 		Press ("PassButton", 0f);
@@ -142,7 +142,7 @@ public class TitleTests : Play
 	}
 
 	[Fact]
-	public void T7_MuteTogglesSoundAndIsKept ()
+	public void MuteTogglesSoundAndIsKept ()
 	{
 		Load ("TitleScene");
 		Do ("click MuteButton MuteButtonDown");
@@ -159,7 +159,7 @@ public class TitleTests : Play
 	}
 
 	[Fact]
-	public void T8_MailRecommendAndSceneButtons ()
+	public void MailRecommendAndSceneButtons ()
 	{
 		Load ("TitleScene");
 		Press ("MailButtonDown");
@@ -174,7 +174,7 @@ public class TitleTests : Play
 	}
 
 	[Fact]
-	public void T9_AndroidBackKeyAsksBeforeQuitting ()
+	public void AndroidBackKeyAsksBeforeQuitting ()
 	{
 		Load ("TitleScene");
 		Do ("key escape");
@@ -190,7 +190,7 @@ public class TitleTests : Play
 	}
 
 	[Fact]
-	public void T10_EnglishTextUnlessJapanese ()
+	public void EnglishTextUnlessJapanese ()
 	{
 		Load ("TitleScene");
 		Text text = GameObject.Find ("Catchcopy").GetComponent<Text> ();

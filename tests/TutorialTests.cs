@@ -4,7 +4,7 @@ using Xunit;
 public class TutorialTests : Play
 {
 	[Fact]
-	public void U1_PagesSlideOneAtATimeThenStartOrGoHome ()
+	public void PagesSlideOneAtATimeThenStartOrGoHome ()
 	{
 		// the first launch seeds the saved progress
 		Load ("TitleScene");
